@@ -1,3 +1,4 @@
+using TelriRa.Config;
 using TelriRa.Models;
 using TelriRa.Services;
 using System;
@@ -488,11 +489,11 @@ namespace TelriRa.Views
                 if (ChkLaunchNow.IsChecked == true)
                     LaunchGame();
 
-                if (ChkOpenSite.IsChecked == true && !string.IsNullOrEmpty("https://www.game-portal.example"))
+                if (ChkOpenSite.IsChecked == true && !string.IsNullOrEmpty(OwnerConfig.WebsiteUrl))
                 {
                     try
                     {
-                        Process.Start(new ProcessStartInfo("https://www.game-portal.example") { UseShellExecute = true });
+                        Process.Start(new ProcessStartInfo(OwnerConfig.WebsiteUrl) { UseShellExecute = true });
                     }
                     catch { }
                 }
@@ -526,10 +527,10 @@ namespace TelriRa.Views
                 {
                     PbOverall.Value = info.Percentage;
                     TxtStatsProgress.Text = $"{info.FormattedProgress} ({info.Percentage:F1}%)";
-                    // A zero estimate is shown as --:--. Hours are dropped, so 1:05:30 shows as
-                    // 05:30.
+                    // A zero estimate is shown as --:--. Whole minutes are shown, so 1:05:30 shows
+                    // as 65:30.
                     string etaStr = info.EstimatedTimeRemaining != TimeSpan.Zero
-                        ? $"{info.EstimatedTimeRemaining.Minutes:D2}:{info.EstimatedTimeRemaining.Seconds:D2}"
+                        ? $"{(int)info.EstimatedTimeRemaining.TotalMinutes:D2}:{info.EstimatedTimeRemaining.Seconds:D2}"
                         : "--:--";
                     TxtStatsSpeedEta.Text = $"Velocidade: {info.SpeedMBps:F2} MB/s | Restante: {etaStr}";
                 });
