@@ -75,13 +75,12 @@ namespace TelriRa.Services
         /// </summary>
         public async Task DownloadClientAsync(string destinationPath, IProgress<DownloadProgressInfo> progress, CancellationToken token)
         {
-            _cts = CancellationTokenSource.CreateLinkedTokenSource(token);
             Exception lastFailure = null;
             foreach (var source in GetSourceOrder())
             {
                 try
                 {
-                    await DownloadFromSourceAsync(source, SourceUrls[source], destinationPath, progress, _cts.Token);
+                    await DownloadFromSourceAsync(source, SourceUrls[source], destinationPath, progress, token);
                     return;
                 }
                 catch (OperationCanceledException) when (_cts.IsCancellationRequested)
@@ -122,11 +121,13 @@ namespace TelriRa.Services
         /// <summary>
         /// Fetches the archive from one source's link to destinationPath. MediaFire and Google
         /// Drive links are sharing pages, which lead to the file; an HTML page where the archive
-        /// should be fails the source.
+        /// should be fails the source. Cancel() stops it as well as the token.
         /// </summary>
         public async Task DownloadFromSourceAsync(DownloadSourceType source, string url, string destinationPath,
             IProgress<DownloadProgressInfo> progress, CancellationToken token)
         {
+            _cts = CancellationTokenSource.CreateLinkedTokenSource(token);
+            token = _cts.Token;
             if (source == DownloadSourceType.MediaFire)
             {
                 using (var page = await GetAsync(url, token))
