@@ -415,6 +415,7 @@ namespace TelriRa.Views
                 });
 
                 BtnUninstallGame.Visibility = Visibility.Collapsed;
+                BtnNext.IsEnabled = true;
                 MessageBox.Show(t.UninstallComplete, "TalreNor",
                     MessageBoxButton.OK, MessageBoxImage.Information);
             }
@@ -611,13 +612,6 @@ namespace TelriRa.Views
                     ShortcutService.AddFirewallRule("TalreNor", gameInfo.ExePath);
                 }
 
-                // Remove zip temp file to save space
-                try
-                {
-                    if (File.Exists(tempZipPath)) File.Delete(tempZipPath);
-                }
-                catch { }
-
                 // Reaching step 7 is the only success path. Any exception above skips it and lands
                 // in one of the catch blocks.
                 _isInstalling = false;
@@ -643,6 +637,16 @@ namespace TelriRa.Views
                 // reads it to re-enable Cancel.
                 _currentStep = 5; // Back to ready page
                 UpdateStepView();
+            }
+            finally
+            {
+                // Remove zip temp file to save space, whether the install finished, failed or was
+                // cancelled
+                try
+                {
+                    if (File.Exists(tempZipPath)) File.Delete(tempZipPath);
+                }
+                catch { }
             }
         }
 
