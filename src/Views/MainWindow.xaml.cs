@@ -50,7 +50,7 @@ namespace TelriRa.Views
             ApplyBranding();
 
             // Set default install path
-            TxtInstallPath.Text = "C:\\TalreNor";
+            TxtInstallPath.Text = OwnerConfig.DefaultInstallPath;
             UpdateDiskSpace();
 
             // Load requirements list
@@ -113,7 +113,7 @@ namespace TelriRa.Views
             TxtWelcomeDesc3.Text = t.WelcomeDesc3;
             BtnUninstallGame.Content = t.UninstallGame;
             // Uninstall is offered only when the default folder holds the game executable.
-            BtnUninstallGame.Visibility = IsGameInstalled("C:\\TalreNor")
+            BtnUninstallGame.Visibility = IsGameInstalled(OwnerConfig.DefaultInstallPath)
                 ? Visibility.Visible
                 : Visibility.Collapsed;
 
@@ -382,7 +382,7 @@ namespace TelriRa.Views
         private async void BtnUninstallGame_Click(object sender, RoutedEventArgs e)
         {
             var t = LocalizationService.Current;
-            string installPath = "C:\\TalreNor";
+            string installPath = OwnerConfig.DefaultInstallPath;
 
             // If the game is already gone, the button is hidden instead of offering a delete of
             // nothing.
