@@ -329,7 +329,7 @@ namespace TelriRa.Views
                     TxtAvailableSpaceVal.Text = $"{freeGB:F2} GB";
 
                     // Estimated space required by the client
-                    TxtRequiredSpaceVal.Text = $"~{2500.0 / 1024.0:F2} GB";
+                    TxtRequiredSpaceVal.Text = $"~{OwnerConfig.RequiredDiskSpaceMB / 1024.0:F2} GB";
                 }
             }
             catch
