@@ -90,9 +90,9 @@ namespace TelriRa.Views
 
         private void ApplyBranding()
         {
-            TxtWindowTitle.Text = "Instalação — TalreNor";
-            TxtSidebarServer.Text = "TalreNor";
-            TxtSidebarVersion.Text = "Versão Season 6";
+            TxtWindowTitle.Text = $"Instalação — {OwnerConfig.GameTitle}";
+            TxtSidebarServer.Text = OwnerConfig.GameTitle;
+            TxtSidebarVersion.Text = $"Versão {OwnerConfig.GameVersion}";
         }
 
         /// <summary>
@@ -104,11 +104,11 @@ namespace TelriRa.Views
             var t = LocalizationService.Current;
 
             // App window header
-            TxtWindowTitle.Text = "Instalação — TalreNor";
+            TxtWindowTitle.Text = $"Instalação — {OwnerConfig.GameTitle}";
 
             // Page 1: Welcome
-            TxtWelcomeHeading.Text = string.Format(t.WelcomeTitle, "TalreNor");
-            TxtWelcomeDesc1.Text = string.Format(t.WelcomeDesc1, "TalreNor", "Season 6");
+            TxtWelcomeHeading.Text = string.Format(t.WelcomeTitle, OwnerConfig.GameTitle);
+            TxtWelcomeDesc1.Text = string.Format(t.WelcomeDesc1, OwnerConfig.GameTitle, OwnerConfig.GameVersion);
             TxtWelcomeDesc2.Text = t.WelcomeDesc2;
             TxtWelcomeDesc3.Text = t.WelcomeDesc3;
             BtnUninstallGame.Content = t.UninstallGame;
@@ -142,13 +142,13 @@ namespace TelriRa.Views
             TxtReadyAction.Text = t.ReadyAction;
 
             // Page 6: Installing
-            TxtInstallingTitle.Text = string.Format(t.InstallingTitle, "TalreNor");
+            TxtInstallingTitle.Text = string.Format(t.InstallingTitle, OwnerConfig.GameTitle);
             TxtInstallingDesc.Text = t.InstallingDesc;
 
             // Page 7: Finished
             TxtFinishedTitle.Text = t.FinishedTitle;
-            TxtFinishedDesc.Text = string.Format(t.FinishedDesc, "TalreNor");
-            ChkLaunchNow.Content = string.Format(t.LaunchGameNow, "TalreNor");
+            TxtFinishedDesc.Text = string.Format(t.FinishedDesc, OwnerConfig.GameTitle);
+            ChkLaunchNow.Content = string.Format(t.LaunchGameNow, OwnerConfig.GameTitle);
             ChkOpenSite.Content = t.VisitWebsite;
 
             // Sidebar indicators
@@ -352,12 +352,12 @@ namespace TelriRa.Views
             // WPF on .NET Framework has no folder browse dialog, so the Windows Forms one is used.
             using (var dlg = new System.Windows.Forms.FolderBrowserDialog())
             {
-                dlg.Description = "Selecione a pasta de destino para o TalreNor:";
+                dlg.Description = $"Selecione a pasta de destino para o {OwnerConfig.GameTitle}:";
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // A TalreNor subfolder is always appended, so choosing a drive root does not
                     // unpack into the root itself.
-                    TxtInstallPath.Text = Path.Combine(dlg.SelectedPath, "TalreNor");
+                    TxtInstallPath.Text = Path.Combine(dlg.SelectedPath, OwnerConfig.GameTitle);
                 }
             }
         }
@@ -389,14 +389,14 @@ namespace TelriRa.Views
             if (!IsGameInstalled(installPath))
             {
                 MessageBox.Show(string.Format(t.UninstallNotFound, installPath),
-                    "TalreNor", MessageBoxButton.OK, MessageBoxImage.Information);
+                    OwnerConfig.GameTitle, MessageBoxButton.OK, MessageBoxImage.Information);
                 BtnUninstallGame.Visibility = Visibility.Collapsed;
                 return;
             }
 
             var confirm = MessageBox.Show(
                 string.Format(t.UninstallConfirm, installPath),
-                "TalreNor",
+                OwnerConfig.GameTitle,
                 MessageBoxButton.YesNo,
                 MessageBoxImage.Warning);
 
@@ -410,13 +410,13 @@ namespace TelriRa.Views
             {
                 await Task.Run(() =>
                 {
-                    ShortcutService.RemoveGameShortcuts(installPath, "TalreNor");
+                    ShortcutService.RemoveGameShortcuts(installPath, OwnerConfig.GameTitle);
                     Directory.Delete(installPath, true);
                 });
 
                 BtnUninstallGame.Visibility = Visibility.Collapsed;
                 BtnNext.IsEnabled = true;
-                MessageBox.Show(t.UninstallComplete, "TalreNor",
+                MessageBox.Show(t.UninstallComplete, OwnerConfig.GameTitle,
                     MessageBoxButton.OK, MessageBoxImage.Information);
             }
             catch (Exception ex)
@@ -426,7 +426,7 @@ namespace TelriRa.Views
                 BtnUninstallGame.IsEnabled = true;
                 BtnNext.IsEnabled = true;
                 MessageBox.Show(string.Format(t.UninstallError, ex.Message),
-                    "TalreNor", MessageBoxButton.OK, MessageBoxImage.Error);
+                    OwnerConfig.GameTitle, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -596,20 +596,20 @@ namespace TelriRa.Views
                 // 1. Desktop Shortcut
                 if (ChkDesktopShortcut.IsChecked == true)
                 {
-                    ShortcutService.CreateAllDesktopShortcuts(targetFolder, "TalreNor", icoDestPath);
+                    ShortcutService.CreateAllDesktopShortcuts(targetFolder, OwnerConfig.GameTitle, icoDestPath);
                 }
 
                 // 2. Start Menu Shortcut
                 if (ChkStartMenuShortcut.IsChecked == true)
                 {
-                    ShortcutService.CreateAllStartMenuShortcuts(targetFolder, "TalreNor", icoDestPath);
+                    ShortcutService.CreateAllStartMenuShortcuts(targetFolder, OwnerConfig.GameTitle, icoDestPath);
                 }
 
                 // 3. Defender & Firewall Exclusions
                 if (ChkDefenderExclusion.IsChecked == true)
                 {
                     ShortcutService.AddWindowsDefenderExclusion(targetFolder);
-                    ShortcutService.AddFirewallRule("TalreNor", gameInfo.ExePath);
+                    ShortcutService.AddFirewallRule(OwnerConfig.GameTitle, gameInfo.ExePath);
                 }
 
                 // Reaching step 7 is the only success path. Any exception above skips it and lands
